@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace Chime.Utils
+{
+	public static class ListExtensions
+	{
+		private const string EmptyList = "[]";
+
+		public static string Stringify<T>(this List<T> list)
+		{
+			if (list == null)
+			{
+				return EmptyList;
+			}
+
+			var result = new StringBuilder("[");
+			foreach (T item in list)
+			{
+				result = result.Append(String.Format("{0}, ", item));
+			}
+			return result + "]";
+		}
+		public static string Stringify<T>(this IEnumerable<T> list)
+		{
+			if (list == null)
+			{
+				return EmptyList;
+			}
+
+			var result = new StringBuilder("[");
+			foreach (T item in list)
+			{
+				result = result.Append(String.Format("{0}, ", item));
+			}
+			return result + "]";
+		}
+	}
+}
