@@ -20,6 +20,10 @@ namespace Chime.Utils
 			{
 				result = result.Append(String.Format("{0}, ", item));
 			}
+			if (result.Length > 1)
+			{
+				result.Length -= 2;
+			}
 			return result + "]";
 		}
 		public static string Stringify<T>(this IEnumerable<T> list)
@@ -33,6 +37,10 @@ namespace Chime.Utils
 			foreach (T item in list)
 			{
 				result = result.Append(String.Format("{0}, ", item));
+			}
+			if (result.Length > 1)
+			{
+				result.Length -= 2;
 			}
 			return result + "]";
 		}

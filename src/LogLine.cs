@@ -47,7 +47,7 @@ namespace Chime.Utils
 		{
 			if (!string.IsNullOrEmpty(Message)) 
 			{
-				Message = Message.Replace("\n", "<br/>").Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;").Replace("   ", "&nbsp;&nbsp;&nbsp;");
+				Message = System.Net.WebUtility.HtmlEncode(Message).Replace("\n", "<br/>").Replace("\t", "&nbsp;&nbsp;&nbsp;&nbsp;").Replace("   ", "&nbsp;&nbsp;&nbsp;");
 			}
 		}
 
@@ -79,7 +79,8 @@ namespace Chime.Utils
 					currentLine += line;
 				}
 			}
-			lls.Add(new LogLine(currentLine));
+			if (!string.IsNullOrEmpty(currentLine))
+				lls.Add(new LogLine(currentLine));
 			return lls;
 		}
 	}

@@ -48,7 +48,7 @@ namespace Chime.Utils
 		/// <summary>
 		/// Returns a list of keyword, count pairs sorted by count, descending. The set of acceptable keywords
 		/// excludes all of the words in the excluded words list on initialization (or in the file in the event
-		/// that InitExcludeWords() was called already).
+		/// that InitExcludeWords() was called already), or none if InitExcludeWords() was never called.
 		/// </summary>
 		/// <param name="questions">The questions that are being mined</param>
 		/// <returns>An ordered list of keyword, count pairs</returns>
@@ -62,7 +62,7 @@ namespace Chime.Utils
 				// and not in the list of excluded keywords) update the keyword
 				// dictionary.
 			    var words = Tokenizer.Tokenize(question.ToLowerInvariant())
-			        .Where(w => !_excludeWords.Contains(w) && !Punctuation.IsMatch(w));
+			        .Where(w => (_excludeWords == null || !_excludeWords.Contains(w)) && !Punctuation.IsMatch(w));
 			    foreach (var word in words)
 			    {
 			        if (dict.ContainsKey(word)) dict[word]++;

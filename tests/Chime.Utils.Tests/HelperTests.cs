@@ -17,7 +17,7 @@ namespace Chime.Utils.Tests
 		[Fact]
 		public void StringifyListsItems()
 		{
-			Assert.Equal("[1, 2, ]", new List<int> { 1, 2 }.Stringify());
+			Assert.Equal("[1, 2]", new List<int> { 1, 2 }.Stringify());
 			Assert.Equal("[]", ((List<int>)null).Stringify());
 		}
 

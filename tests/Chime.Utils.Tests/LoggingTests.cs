@@ -17,7 +17,7 @@ namespace Chime.Utils.Tests
 				"2026-12-01 10:15:30,123 - ERROR Chime.Queue.Router-42 Routing failed",
 				"System.InvalidOperationException: boom",
 				"\tat Chime.Queue.Router.Route()",
-				"2026-12-01 10:15:31,000 - INFO Chime.Queue.Router-? Retrying"
+				"2026-12-01 10:15:31,000 - INFO Chime.Queue.Router-? Retrying <script>alert('x')</script>"
 			});
 
 			Assert.Equal(2, lines.Count);
@@ -26,10 +26,12 @@ namespace Chime.Utils.Tests
 			Assert.Equal("Chime.Queue.Router", lines[0].Class);
 			Assert.Equal("42", lines[0].LineNumber);
 			Assert.Equal("Routing failed\nSystem.InvalidOperationException: boom\n\tat Chime.Queue.Router.Route()", lines[0].Message);
-			Assert.Equal("2026-12-01 10:15:31,000 - INFO Chime.Queue.Router-? Retrying", lines[1].ToString());
+			Assert.Equal("2026-12-01 10:15:31,000 - INFO Chime.Queue.Router-? Retrying <script>alert('x')</script>", lines[1].ToString());
 
 			lines[0].ToHtml();
 			Assert.Equal("Routing failed<br/>System.InvalidOperationException: boom<br/>&nbsp;&nbsp;&nbsp;&nbsp;at Chime.Queue.Router.Route()", lines[0].Message);
+			lines[1].ToHtml();
+			Assert.Equal("Retrying &lt;script&gt;alert(&#39;x&#39;)&lt;/script&gt;", lines[1].Message);
 		}
 
 		[Fact]
