@@ -9,7 +9,7 @@ namespace Chime.Utils.Tests
 		[Fact]
 		public void CountKeywordsLeavesOutExcludedWordsAndPunctuation()
 		{
-			// No test before this one calls InitExcludeWords, so nothing is excluded yet.
+			// No other test calls InitExcludeWords, so nothing is excluded yet.
 			Assert.Equal(new[] { new KeyValuePair<string, int>("how", 1), new KeyValuePair<string, int>("vpn", 1) },
 				QuestionParser.CountKeywords(new[] { "How VPN?" }));
 
