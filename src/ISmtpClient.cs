@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Net.Mail;
 
 namespace Chime.Utils

@@ -67,7 +67,7 @@ namespace Chime.Utils
 				var tokens = line.Split(new []{' '}, StringSplitOptions.RemoveEmptyEntries);
 				DateTime date;
 				// if we're looking at a line with a timestamp, then start processing a new line
-				if (tokens.Length > 0 && DateTime.TryParseExact(tokens[0], "yyyy-MM-dd", DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.None, out date))
+				if (tokens.Length > 0 && DateTime.TryParseExact(tokens[0], "yyyy-MM-dd", DateTimeFormatInfo.InvariantInfo, DateTimeStyles.None, out date))
 				{
 					if (!string.IsNullOrEmpty(currentLine))
 						lls.Add(new LogLine(currentLine));

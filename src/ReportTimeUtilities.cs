@@ -214,7 +214,7 @@ namespace Chime.Utils
 		/// <returns>The sum TimeSpan</returns>
 		public static TimeSpan SumTimeSpan(List<TimeSpan> sourceList)
 		{
-			return new TimeSpan(Convert.ToInt64(sourceList.Sum(timeSpan => timeSpan.Ticks)));
+			return new TimeSpan(sourceList.Sum(timeSpan => timeSpan.Ticks));
 		}
 
 		/// <summary>
